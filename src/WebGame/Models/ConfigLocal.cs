@@ -7,7 +7,7 @@ using CommonPage.Models;
 
 namespace WebGame.Models
 {
-    public class ConfigLocal
+    public static class ConfigLocal
     {
         public static string WebStart
         {
@@ -71,7 +71,7 @@ namespace WebGame.Models
         /// Returns "#" when the list is empty or the name is absent. SingleOrDefault throws if two
         /// rows share the name, so config names must be unique.
         /// </summary>
-        public static string GetDataConfig(List<SystemConfig> data, string name)
+        public static string GetDataConfig(this List<SystemConfig> data, string name)
         {
             if (data == null || data.Count == 0)
             {

@@ -1,0 +1,15 @@
+using System.Web;
+using System.Web.Mvc;
+using System.Web.Routing;
+
+namespace CommonPage
+{
+    public class MvcApplication : HttpApplication
+    {
+        protected void Application_Start()
+        {
+            FilterConfig.RegisterGlobalFilters(GlobalFilters.Filters);
+            RouteConfig.RegisterRoutes(RouteTable.Routes);
+        }
+    }
+}
