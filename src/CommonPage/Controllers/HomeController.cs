@@ -13,12 +13,14 @@ namespace CommonPage.Controllers
         // GET: /Home/
         public ActionResult Index()
         {
+            RenderSeo();
             return View();
         }
         public ActionResult Ranking()
         {
             // Fetches ranking entries with arguments 1 and 49 for the full ranking view.
             var data = GameAPiService.RankData(1, 49);
+            RenderSeo();
             return View(data);
         }
         public ActionResult RankingData()
