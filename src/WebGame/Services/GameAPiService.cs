@@ -322,7 +322,7 @@ namespace WebGame.Services
                 }
 
                 //top 20 player
-                string redisUrlData = string.Format(GameRankBHListUrl, FromDate, ToDate);
+                string redisUrlData = string.Format(GameRankListUrl, FromDate, ToDate);
                 string HtmlResult = UrlTools.CallUrl(redisUrlData);
                 JsonModelGold<List<GetRankGold>> jsonData = JsonConvert.DeserializeObject<JsonModelGold<List<GetRankGold>>>(HtmlResult);
                 // A reply with null data throws here and the method returns null.
