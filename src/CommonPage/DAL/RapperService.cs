@@ -34,7 +34,7 @@ namespace CommonPage.DAL
     public class RapperService
     {
         /// <summary>
-        /// Returns every contest entry, or null on any failure with no logging. Reader disposal is
+        /// Returns every contest entry, or null on any failure, which is logged. Reader disposal is
         /// left to DataHelper.
         /// </summary>
         public static List<RapperInfo> GetList()
@@ -45,8 +45,9 @@ namespace CommonPage.DAL
                 var rd = DataHelper.ExecuteReader(Config.ConnectString, sql);
                 return DataHelper.GetList<RapperInfo>(rd);
             }
-            catch
+            catch (Exception ex)
             {
+                Logger.Error(ex);
                 return null;
             }
         }
@@ -60,8 +61,9 @@ namespace CommonPage.DAL
                 var rd = DataHelper.ExecuteReader(Config.ConnectString, sql);
                 return DataHelper.GetInfo<RapperInfo>(rd);
             }
-            catch
+            catch (Exception ex)
             {
+                Logger.Error(ex);
                 return null;
             }
         }

@@ -10,11 +10,11 @@ namespace CommonPage.DAL
     public class WebInfoContext : DbContext
     {
         /// <summary>
-        /// The second base argument is false, so the context does not own the connection and will
-        /// not dispose it.
+        /// The second base argument is true, so the context owns the connection and disposes it
+        /// with itself.
         /// </summary>
         public WebInfoContext()
-            : base(GetConnection(), false)
+            : base(GetConnection(), true)
         {
         }
 
