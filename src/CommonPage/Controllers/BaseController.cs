@@ -19,8 +19,6 @@ namespace CommonPage.Controllers
         protected override void Initialize(RequestContext requestContext)
         {
             base.Initialize(requestContext);
-            string url = requestContext.HttpContext.Request.Url.AbsoluteUri;
-            var c_ip = XUtils.GetClientIP();
 
             ViewBag.UrlDomain = LibUtil.CurrentDomain;
             IsMobile = UrlTools.CheckMobile();
