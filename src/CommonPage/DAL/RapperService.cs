@@ -85,8 +85,7 @@ namespace CommonPage.DAL
                     new SqlParameter("@videoUrl", info.videoUrl)
                 };
 
-                int result = DataHelper.ExecuteNonQuery(Config.ConnectString, "usp_RapperInfo_Update", parameters);
-                return result;
+                return DataHelper.ExecuteNonQuery(Config.ConnectString, "usp_RapperInfo_Update", parameters);
             }
             catch (Exception ex)
             {

@@ -98,7 +98,7 @@ namespace WebGame.Services
                 foreach (var item in listServer)
                 {
                     ResponseAPI getRoleGuild =
-                        GetRankData(Convert.ToInt32(item.serverid));
+                        GetRankData(item.serverid);
 
                     if (getRoleGuild != null && getRoleGuild.data != null && getRoleGuild.data.Count > 0)
                     {
@@ -157,7 +157,7 @@ namespace WebGame.Services
                 foreach (var itemSever in listServer)
                 {
                     List<GetTopRankBHResponse> rListRank =
-                        GetRankBHData(Convert.ToInt32(itemSever.serverid));
+                        GetRankBHData(itemSever.serverid);
                     if (rListRank != null && rListRank.Count > 0)
                     {
                         int idx = 1;
@@ -193,9 +193,7 @@ namespace WebGame.Services
                 // The setting is a format string whose {0} receives the server id.
                 string url = string.Format(GameRankListUrlHGH, serverid);
                 string result = UrlTools.CallUrl(url);
-                ResponseAPI json = JsonConvert.DeserializeObject<ResponseAPI>(result);
-
-                return json;
+                return JsonConvert.DeserializeObject<ResponseAPI>(result);
             }
             catch (Exception ex)
             {
@@ -214,7 +212,7 @@ namespace WebGame.Services
                 // Fetched before the cache check so the name lookup below can use it; it is
                 // usually served from cache.
                 var lstServer = GetListServer(1, 99999);
-                var cacheKey = string.Format("rankBHByServer_" + serverid);
+                var cacheKey = "rankBHByServer_" + serverid;
 
                 object objCache = DataCaching.Instance.GetCache(cacheKey);
                 if (objCache != null)
@@ -230,7 +228,7 @@ namespace WebGame.Services
                         var serverName = "";
                         // Looks up the same server on every pass; SingleOrDefault throws if the id
                         // appears twice in the list.
-                        var sv = lstServer.SingleOrDefault(x => Convert.ToInt32(x.serverid) == serverid);
+                        var sv = lstServer.SingleOrDefault(x => x.serverid == serverid);
                         if (sv != null)
                         {
                             serverName = sv.servername;
@@ -263,9 +261,7 @@ namespace WebGame.Services
             {
                 if (serverId == -1)
                 {
-                    var lstReturn = lstRank.OrderByDescending(x => x.army_level).Skip(0).Take(20)
-                        .ToList();
-                    return lstReturn;
+                    return lstRank.OrderByDescending(x => x.army_level).Take(20).ToList();
                 }
                 else
                 {
@@ -291,8 +287,7 @@ namespace WebGame.Services
                     new SqlParameter("@userId", userId),
                     new SqlParameter("@userName", userName)
                 };
-                int result = DataHelper.ExecuteNonQuery(Config.ConnectString, "usp_Users_Login", parameters);
-                return result;
+                return DataHelper.ExecuteNonQuery(Config.ConnectString, "usp_Users_Login", parameters);
             }
             catch (Exception ex)
             {
