@@ -48,9 +48,9 @@ namespace WebGame.Services
                 }
                 else
                 {
-                    string url = UrlTools.CallUrl(GameServerListUrl);
+                    string result = UrlTools.CallUrl(GameServerListUrl);
 
-                    List<ServerModel> _lst = Newtonsoft.Json.JsonConvert.DeserializeObject<List<ServerModel>>(url);
+                    List<ServerModel> _lst = Newtonsoft.Json.JsonConvert.DeserializeObject<List<ServerModel>>(result);
 
                     // A null API reply throws at this line and ends up in the catch, which returns
                     // null.
@@ -97,27 +97,27 @@ namespace WebGame.Services
             {
                 foreach (var item in listServer)
                 {
-                    ResponseAPI getRoleGuild =
+                    ResponseAPI rankResponse =
                         GetRankData(item.serverid);
 
-                    if (getRoleGuild != null && getRoleGuild.data != null && getRoleGuild.data.Count > 0)
+                    if (rankResponse != null && rankResponse.data != null && rankResponse.data.Count > 0)
                     {
                         // Position is the player's order inside their server's reply, not their
                         // place in the merged top ten.
                         int powerNumber = 1;
-                        foreach (var jTokens in getRoleGuild.data)
+                        foreach (var rank in rankResponse.data)
                         {
                             dataReturn.Add(new DataResponse
                                 {
                                     position = powerNumber.ToString(),
-                                    roleid = jTokens.roleid,
-                                    rolename = jTokens.rolename,
-                                    serverid = jTokens.serverid,
-                                    power = jTokens.power,
-                                    level = jTokens.level,
-                                    vip = jTokens.vip,
-                                    times = jTokens.times,
-                                    serverDisplay = "S" + ((ConvertUtility.ToInt32(jTokens.serverid) -
+                                    roleid = rank.roleid,
+                                    rolename = rank.rolename,
+                                    serverid = rank.serverid,
+                                    power = rank.power,
+                                    level = rank.level,
+                                    vip = rank.vip,
+                                    times = rank.times,
+                                    serverDisplay = "S" + ((ConvertUtility.ToInt32(rank.serverid) -
                                                             ConvertUtility.ToInt32(ServersConvert)).ToString())
                                 }
                             );
@@ -154,10 +154,10 @@ namespace WebGame.Services
             var lst = new List<GetTopRankBHResponse>();
             if (listServer != null && listServer.Count > 0)
             {
-                foreach (var itemSever in listServer)
+                foreach (var itemServer in listServer)
                 {
                     List<GetTopRankBHResponse> rListRank =
-                        GetRankBHData(itemSever.serverid);
+                        GetRankBHData(itemServer.serverid);
                     if (rListRank != null && rListRank.Count > 0)
                     {
                         int idx = 1;
@@ -165,8 +165,8 @@ namespace WebGame.Services
                         {
                             lst.Add(new GetTopRankBHResponse()
                             {
-                                server_id = itemSever.serverid,
-                                servername = itemSever.servername,
+                                server_id = itemServer.serverid,
+                                servername = itemServer.servername,
                                 army_name = rs.army_name,
                                 army_capacity = rs.army_capacity,
                                 position = idx,
@@ -312,23 +312,23 @@ namespace WebGame.Services
                 }
                 else
                 {
-                    string url = UrlTools.CallUrl(GameServerListUrl);
-                    serverList = JsonConvert.DeserializeObject<List<ServerModel>>(url);
+                    string serverResult = UrlTools.CallUrl(GameServerListUrl);
+                    serverList = JsonConvert.DeserializeObject<List<ServerModel>>(serverResult);
                 }
 
                 //top 20 player
                 string redisUrlData = string.Format(GameRankListUrl, FromDate, ToDate);
-                string HtmlResult = UrlTools.CallUrl(redisUrlData);
-                JsonModelGold<List<GetRankGold>> jsonData = JsonConvert.DeserializeObject<JsonModelGold<List<GetRankGold>>>(HtmlResult);
+                string goldResult = UrlTools.CallUrl(redisUrlData);
+                JsonModelGold<List<GetRankGold>> jsonData = JsonConvert.DeserializeObject<JsonModelGold<List<GetRankGold>>>(goldResult);
                 // A reply with null data throws here and the method returns null.
                 if (jsonData.data.Count > 0 && serverList.Count > 0)
                 {
                     _lst = (from golds in jsonData.data
-                            join sever in serverList on int.Parse(golds.serverid) equals sever.serverid
+                            join server in serverList on int.Parse(golds.serverid) equals server.serverid
                             select new GetRankGold
                             {
-                                serverid = sever.serverid.ToString(),
-                                servername = sever.servername,
+                                serverid = server.serverid.ToString(),
+                                servername = server.servername,
                                 roleid = golds.roleid,
                                 rolename = golds.rolename,
                                 gold = golds.gold,
