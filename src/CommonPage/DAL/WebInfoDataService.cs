@@ -24,7 +24,7 @@ namespace CommonPage.DAL
             var lst = new List<SystemConfig>();
             using (WebInfoContext db = new WebInfoContext())
             {
-                lst = db.SystemConfigs.ToList(); ;
+                lst = db.SystemConfigs.ToList();
 
             }
             // An empty result is not cached, so the next call queries the database again instead

@@ -15,7 +15,7 @@ namespace WebGame.Models
         }
 
         /// <summary>
-        /// L?y Url game tùy theo UserAgent
+        /// Lấy Url game tùy theo UserAgent
         /// </summary>
         /// <returns></returns>
         public static string GetGameUrlDownload()
